@@ -1,0 +1,18 @@
+namespace SeguridadNS {
+    public enum TipoIncidencia {
+        NUEVOEMPLEADO = 0,
+        MODIFICAREMPLEADO = 1,
+        ELIMINAREMPLEADO = 2,
+        NUEVAASIGNACION = 3,
+        MODIFICARASIGNACION = 4,
+        ELIMINARASIGNACION = 5,
+        NUEVOHISTORICO = 6,
+        MODIFICARHISTORICO = 7,
+        NUEVAEVALUACION = 8,
+        ELIMINAREVALUACION = 9,
+        NUEVAEMPRESA = 10,
+        ELIMINAREMPRESA = 11,
+        GUARDARBASEDATOS = 12,
+        RESTAURARBASEDATOS = 13
+    }
+}
