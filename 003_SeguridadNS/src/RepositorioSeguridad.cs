@@ -508,7 +508,7 @@ namespace SeguridadNS {
         private static void crearGruposUsuarios() {
             Idiomas idiomaActual = Traductor.IdiomaActivo;
             switch (idiomaActual) {
-                case Idiomas.Castellano:
+                case Idiomas.ESPAÑOL:
                     GrupoAdmin = new GrupoUsuarios(0, "Administradores",
                                                    "El Grupo de Administradores tiene acceso a todos las Funcionalidades incluyendo la Gestión\r\nCompleta de la Seguridad de la aplicación.",
                                                    NivelesPrivilegios.NivelAdministrativo);
@@ -525,7 +525,7 @@ namespace SeguridadNS {
                                                            NivelesPrivilegios.NivelSupervisor)
                                      };
                     break;
-                case Idiomas.Ingles:
+                case Idiomas.INGLES:
                     GrupoAdmin = new GrupoUsuarios(0, "Administrators",
                                                    "Administrators Group have access to all Functionalities including Full\r\nControl on the Security of the Application.",
                                                    NivelesPrivilegios.NivelAdministrativo);
@@ -542,7 +542,7 @@ namespace SeguridadNS {
                                                            NivelesPrivilegios.NivelSupervisor)
                                      };
                     break;
-                case Idiomas.Valenciano:
+                case Idiomas.CATALAN:
                     GrupoAdmin = new GrupoUsuarios(0, "Administradors",
                                                    "El Grup d'Administradors té acces a totes les Funcionalitats incloent la Gestió\r\nCompleta de la Seguretat de l'aplicació.",
                                                    NivelesPrivilegios.NivelAdministrativo);
@@ -573,18 +573,18 @@ namespace SeguridadNS {
         private static void crearGrupoAdministrativo() {
             Idiomas idiomaActual = Traductor.IdiomaActivo;
             switch (idiomaActual) {
-                case Idiomas.Castellano:
+                case Idiomas.ESPAÑOL:
                     GrupoAdmin = new GrupoUsuarios(0, "Administradores",
                                                    "El Grupo de Administradores tiene acceso a todos las Funcionalidades incluyendo la Gestión\r\nCompleta de la Seguridad de la aplicación.",
                                                    NivelesPrivilegios.NivelAdministrativo);
 
                     break;
-                case Idiomas.Ingles:
+                case Idiomas.INGLES:
                     GrupoAdmin = new GrupoUsuarios(0, "Administrators",
                                                    "Administrators Group have access to all Functionalities including Full\r\nControl on the Security of the Application.",
                                                    NivelesPrivilegios.NivelAdministrativo);
                     break;
-                case Idiomas.Valenciano:
+                case Idiomas.CATALAN:
                     GrupoAdmin = new GrupoUsuarios(0, "Administradors",
                                                    "El Grup d'Administradors té acces a totes les Funcionalitats incloent la Gestió\r\nCompleta de la Seguretat de l'aplicació.",
                                                    NivelesPrivilegios.NivelAdministrativo);
@@ -612,7 +612,7 @@ namespace SeguridadNS {
         private static void crearUsuarioAdministrativo() {
             Idiomas idiomaActual = Traductor.IdiomaActivo;
             switch (idiomaActual) {
-                case Idiomas.Castellano:
+                case Idiomas.ESPAÑOL:
                     UsuarioAdmin = new Usuario(0,
                                                "Administrador",
                                                "[Introduzca su nombre y apellidos]",
@@ -620,7 +620,7 @@ namespace SeguridadNS {
                                                "El Administrador tiene acceso a todos las Funcionalidades incluyendo la Gestión\r\nCompleta de la Seguridad de la aplicación.",
                                                0);
                     break;
-                case Idiomas.Ingles:
+                case Idiomas.INGLES:
                     UsuarioAdmin = new Usuario(
                         0,
                         "Administrator",
@@ -629,7 +629,7 @@ namespace SeguridadNS {
                         "The Administrator can access all   Functionalities including Full\r\nControl on the Security of the Application.",
                         0);
                     break;
-                case Idiomas.Valenciano:
+                case Idiomas.CATALAN:
                     UsuarioAdmin = new Usuario(
                         0,
                         "Administrador",
