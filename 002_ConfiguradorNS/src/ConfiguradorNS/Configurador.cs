@@ -24,7 +24,8 @@ namespace ConfiguradorNS
 			Configurador configurador = new Configurador();
 			// Each notification passes a newly created Configurador as the sender, not a shared
 			// instance.
-			eventoCambioConfiguracion(configurador, new EventArgs());
+			if (eventoCambioConfiguracion != null)
+				eventoCambioConfiguracion(configurador, new EventArgs());
 		}
 
 		protected Configurador()
@@ -69,6 +70,7 @@ namespace ConfiguradorNS
 				{
 					m_configuracion = value;
 					guardar();
+					Actualizar();
 				}
 				else
 				{
@@ -84,6 +86,7 @@ namespace ConfiguradorNS
 
 		private static void cargar()
 		{
+			ActualizaConfigurador.Actualizar();
 			DeSerializar();
 		}
 
