@@ -39,13 +39,22 @@ namespace SecurityTests
 		}
 
 		/// <summary>
+		/// The datos handed to Ejecutar, read inside the new AppDomain.
+		/// </summary>
+		public static String[] Datos
+		{
+			get { return (String[]) AppDomain.CurrentDomain.GetData("datos"); }
+		}
+
+		/// <summary>
 		/// Runs accion in a new AppDomain with the culture set; an exception there fails the test.
 		/// </summary>
-		public static void Ejecutar(String cultura, CrossAppDomainDelegate accion)
+		public static void Ejecutar(String cultura, CrossAppDomainDelegate accion, params String[] datos)
 		{
 			AppDomain dominio = AppDomain.CreateDomain("Aislado", null, AppDomain.CurrentDomain.SetupInformation);
 			try
 			{
+				dominio.SetData("datos", datos);
 				dominio.DoCallBack(new Llamada { Cultura = cultura, Accion = accion }.Ejecutar);
 				String error = (String) dominio.GetData("error");
 				if (error != null)

@@ -14,7 +14,7 @@ namespace SecurityTests
 			+ "    <RutaBaseCarpetaAyuda>%RUTAAPLICACION%\\Ayuda</RutaBaseCarpetaAyuda>\n    <NivelSeguridadLOPD>Alta</NivelSeguridadLOPD>\n"
 			+ "    <Autenticacion>Windows</Autenticacion>\n    <MostrarSplashBienvenida>false</MostrarSplashBienvenida>\n  </General>\n</Configuracion>\n";
 
-		private static readonly String Version2 = Version1.Replace("  <General>", "  <Version>2</Version>\n  <General>");
+		internal static readonly String Version2 = Version1.Replace("  <General>", "  <Version>2</Version>\n  <General>");
 
 		private static int avisos;
 

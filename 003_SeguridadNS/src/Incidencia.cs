@@ -71,7 +71,7 @@ namespace SeguridadNS
 		public string TextoHora
 		{
 			get {
-				return hora.ToString("hh:mm:ss", CultureInfo.InvariantCulture);
+				return hora.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
 			}
 		}
 		public string Datos {
@@ -99,7 +99,9 @@ namespace SeguridadNS
 			bool encontrado = false;
 			for (int i=0; i<nombresIncidencias.Length; i++)
 			{
-				if (nombresIncidencias[i] == tipoIncidencia1)
+				// El fichero guarda los 40 primeros caracteres del nombre
+				string nombre = nombresIncidencias[i].Length > 40 ? nombresIncidencias[i].Substring(0, 40) : nombresIncidencias[i];
+				if (nombre.Trim() == tipoIncidencia1)
 				{
 					tipoIncidencia = (TipoIncidencia) i;
 					encontrado = true;
@@ -111,7 +113,7 @@ namespace SeguridadNS
 				Trace.TraceError("No se ha convertido a tipo de incidencia correctamente");
 			}
 
-			usuario = RepositorioSeguridad.UsuarioPorNombre(usuario1);
+			usuario = RepositorioSeguridad.UsuarioPorNombreCompleto(usuario1);
 			if (usuario == null)
 			{
 				nombreYApellidosUsuario = usuario1;
@@ -128,7 +130,7 @@ namespace SeguridadNS
 
 			try
 			{
-				hora = DateTime.ParseExact(hora1, "hh:mm:ss", CultureInfo.InvariantCulture);
+				hora = DateTime.ParseExact(hora1, "HH:mm:ss", CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{

@@ -217,7 +217,7 @@ namespace SeguridadNS {
             uNuevo.IdUsuario = candidato;
             // 1 El grupo (como referencia) de este usuario debe de estar ya dentro de los
             // grupos conocidos por este repositorio antes de crear un nuevo usuario
-            if (GrupoPorId(uNuevo.Grupo().IdGrupo) == null) {
+            if (GrupoPorId(uNuevo.IdGrupo) == null) {
                 ExceptionPersonalizada.LanzarExcepcionAviso("Primero debes guardar el nuevo grupo");
             }
 
@@ -282,7 +282,8 @@ namespace SeguridadNS {
                 // 1 El Grupo YA está creado, salimos
                 return;
             }
-            // 2 Registramos el nuevo grupo
+            // 2 Registramos el nuevo grupo, firmado para que la siguiente carga lo acepte
+            g.CheckSum = g.GenerarCheckSum();
             ArrayList a = new ArrayList();
             a.AddRange(m_grupos);
             a.Add(g);
@@ -336,12 +337,12 @@ namespace SeguridadNS {
         /// <param name="idUsuario"></param>
         /// <returns></returns>
         public static Usuario UsuarioPorId(int idUsuario) {
-            if (idUsuario == 0) {
-                return UsuarioAdmin;
-            }
-
             if (m_usuarios == null) {
                 cargar();
+            }
+
+            if (idUsuario == 0) {
+                return UsuarioAdmin;
             }
 
             foreach (Usuario u in m_usuarios) {
