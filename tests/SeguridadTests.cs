@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Globalization;
 using System.IO;
 using GlobalesNS;
@@ -12,29 +11,19 @@ namespace SecurityTests
 	{
 		private static int avisos;
 
-		[Fact]
-		public void PrimerUsoCreaAdministradorQueSeAutentica()
-		{
-			Ejecutar("es-ES", () =>
-			{
-				Usuario admin = RepositorioSeguridad.Autenticar("Administrador", "admin");
-				Assert.NotNull(admin);
-				Assert.Equal(0, admin.IdUsuario);
-				Assert.Null(RepositorioSeguridad.Autenticar("Administrador", "otra"));
-			});
-		}
-
 		[Theory]
 		[InlineData("es-ES", "Seguridad.xml", "Administrador", "Administradores")]
 		[InlineData("en-US", "Seguridad_en.xml", "Administrator", "Administrators")]
 		[InlineData("ca-ES", "Seguridad_ca.xml", "Administrador", "Administradors")]
-		public void PrimerUsoCreaLosGruposEstandarYSeReleen(String cultura, String fichero, String alias, String grupo)
+		public void PrimerUsoCreaAdministradorYGruposQueSeReleen(String cultura, String fichero, String alias, String grupo)
 		{
 			Ejecutar(cultura, () =>
 			{
+				Usuario admin = RepositorioSeguridad.Autenticar(Datos[1], "admin");
+				Assert.Equal(0, admin.IdUsuario);
+				Assert.Null(RepositorioSeguridad.Autenticar(Datos[1], "otra"));
 				Assert.Single(RepositorioSeguridad.Usuarios);
 				Assert.Equal(4, RepositorioSeguridad.Grupos.Count);
-				Assert.Equal(Datos[1], RepositorioSeguridad.UsuarioPorId(0).Nombre);
 				Assert.Equal(Datos[2], RepositorioSeguridad.GrupoPorId(0).Nombre);
 				Assert.True(File.Exists(RutaFichero(Datos[0])));
 				RepositorioSeguridad.CambiarCaducidadContraseñas(30);
@@ -52,7 +41,7 @@ namespace SecurityTests
 		[Fact]
 		public void GrupoManipuladoRestableceLosGrupos()
 		{
-			Ejecutar("es-ES", () => RepositorioSeguridad.Usuarios.ToString());
+			Ejecutar("es-ES", () => Assert.NotEmpty(RepositorioSeguridad.Usuarios));
 			String fichero = RutaFichero("Seguridad.xml");
 			File.WriteAllText(fichero, File.ReadAllText(fichero).Replace("NivelSupervisor", "NivelAdministrativo"));
 			Ejecutar("es-ES", () =>
