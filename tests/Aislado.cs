@@ -28,7 +28,7 @@ namespace SecurityTests
 		{
 			foreach (String fichero in new[] { "Seguridad.xml", "Seguridad_en.xml", "Seguridad_ca.xml", "Configuracion.xml" })
 			{
-				File.Delete(Path.Combine(Ruta.Actual, fichero));
+				File.Delete(RutaFichero(fichero));
 			}
 			File.Delete("Seg.txt");
 		}
