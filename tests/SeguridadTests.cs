@@ -57,8 +57,11 @@ namespace SecurityTests
 			Ejecutar("es-ES", () =>
 			{
 				Usuario ana = new Usuario(0, "ana", "Ana López", "Contable", "", 2);
+				Usuario luis = new Usuario(0, "luis", "Luis Pérez", "Jefe", "", 1);
 				Assert.NotEmpty(RepositorioSeguridad.Usuarios);
+				RepositorioSeguridad.AgregarUsuario(luis, "clave");
 				RepositorioSeguridad.AgregarUsuario(ana, "clave");
+				RepositorioSeguridad.EliminarUsuario(luis);
 				Assert.Same(ana, RepositorioSeguridad.Autenticar("ana", "clave"));
 				Assert.Null(RepositorioSeguridad.Autenticar("ana", "admin"));
 				RepositorioSeguridad.CambiarUsuarioActual(ana);
@@ -67,6 +70,8 @@ namespace SecurityTests
 				RepositorioSeguridad.DesactivarUsuario(ana);
 				Assert.Null(RepositorioSeguridad.Autenticar("ana", "clave"));
 			});
+			// ana (id 2) sigue siendo la actual aunque solo queden dos usuarios
+			Ejecutar("es-ES", () => Assert.Equal("ana", RepositorioSeguridad.UsuarioActual().Nombre));
 			File.WriteAllText(RutaFichero("Configuracion.xml"), ConfiguradorTests.Version2);
 			Ejecutar("es-ES", () =>
 			{
@@ -97,6 +102,18 @@ namespace SecurityTests
 				Usuario eva = new Usuario(0, "eva", "Eva Ruiz", "Analista", "", 2);
 				RepositorioSeguridad.AgregarUsuario(eva, "clave");
 				Assert.Equal(1, eva.IdUsuario);
+
+				// Un fallo al guardar llega a quien llama
+				File.Delete(RutaFichero("Seguridad.xml"));
+				Directory.CreateDirectory(RutaFichero("Seguridad.xml"));
+				try
+				{
+					Assert.ThrowsAny<Exception>(() => RepositorioSeguridad.AgregarUsuario(new Usuario(0, "leo", "Leo Gil", "Otro", "", 2), "c"));
+				}
+				finally
+				{
+					Directory.Delete(RutaFichero("Seguridad.xml"));
+				}
 			});
 		}
 
@@ -197,15 +214,18 @@ namespace SecurityTests
 			{
 				Assert.NotEmpty(RepositorioSeguridad.Usuarios);
 				Usuario u = new Usuario(0, "ana", "Ana María de los Ángeles López de la Fuente", "Responsable de administración y finanzas", "", 2);
+				RepositorioSeguridad.AgregarUsuario(new Usuario(0, "leo", "Leo Gil", null, "", 2), "clave");
 				RepositorioSeguridad.AgregarUsuario(u, "clave");
 				RepositorioSeguridad.DesactivarUsuario(u);
+				Assert.False(RepositorioSeguridad.PuestoRepetido("Jefe"));
 				String[] lineas = Usuario.LeerFicheroUsuarios();
-				Assert.Equal(3, lineas.Length);
+				Assert.Equal(4, lineas.Length);
+				Assert.StartsWith(String.Format("{0,-20} {1,-40} {2,-30} ACTIVADO", "leo", "Leo Gil", ""), lineas[2]);
 				Assert.StartsWith("ALIAS                NOMBRE COMPLETO", lineas[0]);
 				Assert.StartsWith("Administrador        [Introduzca su nombre y apellidos]", lineas[1]);
 				Assert.Equal(String.Format("{0,-20} {1,-40} {2,-30} {3,-12} {4,-10}", "ana",
 					"Ana María de los Ángeles López de la ...", "Responsable de administraci...", "DESACTIVADO",
-					u.FechaCaducidad.ToShortDateString()), lineas[2]);
+					u.FechaCaducidad.ToShortDateString()), lineas[3]);
 			});
 		}
 

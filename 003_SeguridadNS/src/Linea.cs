@@ -11,7 +11,7 @@ namespace SeguridadNS
 			for (int j=0; j<l.Length; j++)
 			{
 				t = t + l[j].Contenido;
-				if (j<l.Length)
+				if (j<l.Length-1)
 					t = t + "\r\n";
 			}
 			return t;

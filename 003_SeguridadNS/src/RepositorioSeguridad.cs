@@ -81,7 +81,7 @@ namespace SeguridadNS {
                     repetirDeSerializar = true;
                 }
 
-                if (m_idUsuarioActual == -1 || m_idUsuarioActual >= m_usuarios.Length) {
+                if (m_idUsuarioActual == -1 || UsuarioPorId(m_idUsuarioActual) == null) {
                     // arreglar incidencia
                     m_idUsuarioActual = 0;
                     repetirDeSerializar = true;
@@ -194,7 +194,7 @@ namespace SeguridadNS {
                     return 0;
                 }
 
-                if (u.Puesto.ToUpper() == uNuevo.Puesto.ToUpper()) {
+                if (u.Puesto != null && uNuevo.Puesto != null && u.Puesto.ToUpper() == uNuevo.Puesto.ToUpper()) {
                     ExceptionPersonalizada.LanzarExcepcionAviso("La operación no se ha podido completar.\r\nEl Puesto introducido ya existe en la base de datos.");
                     return 0;
                 }
@@ -432,7 +432,7 @@ namespace SeguridadNS {
         {
             foreach (Usuario u in m_usuarios)
             {
-                if (u.Puesto.ToUpper() == puesto.ToUpper())
+                if (u.Puesto != null && u.Puesto.ToUpper() == puesto.ToUpper())
                 {
                     return true;
                 }
@@ -668,8 +668,12 @@ namespace SeguridadNS {
                 string sufijo = Traductor.Sufijo;
                 FileStream fs = new FileStream(ruta + @"\Seguridad" + sufijo + ".xml", FileMode.Open, FileAccess.Read,
                                                FileShare.Read);
-                contenedor = (ContenedorSeguridad) s.Deserialize(fs);
-                fs.Close();
+                try {
+                    contenedor = (ContenedorSeguridad) s.Deserialize(fs);
+                }
+                finally {
+                    fs.Close();
+                }
                 m_grupos = contenedor.Grupos;
                 m_usuarios = contenedor.Usuarios;
                 m_idUsuarioActual = contenedor.IdUsuarioActual;
@@ -695,16 +699,21 @@ namespace SeguridadNS {
                 string ruta = Ruta.Actual;
                 string sufijo = Traductor.Sufijo;
                 FileStream fs = new FileStream(ruta + @"\Seguridad" + sufijo + ".xml", FileMode.Create);
-                ContenedorSeguridad contenedor = new ContenedorSeguridad();
-                contenedor.Grupos = m_grupos;
-                contenedor.Usuarios = m_usuarios;
-                contenedor.IdUsuarioActual = m_idUsuarioActual;
-                contenedor.CaducidadContraseñas = m_caducidadContraseñas;
-                s.Serialize(fs, contenedor);
-                fs.Close();
+                try {
+                    ContenedorSeguridad contenedor = new ContenedorSeguridad();
+                    contenedor.Grupos = m_grupos;
+                    contenedor.Usuarios = m_usuarios;
+                    contenedor.IdUsuarioActual = m_idUsuarioActual;
+                    contenedor.CaducidadContraseñas = m_caducidadContraseñas;
+                    s.Serialize(fs, contenedor);
+                }
+                finally {
+                    fs.Close();
+                }
             }
             catch (Exception e) {
                 Trace.Write(e.Message);
+                throw;
             }
         }
     }

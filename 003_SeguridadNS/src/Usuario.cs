@@ -285,7 +285,7 @@ namespace SeguridadNS
 		{
 			string aliastxt = u.Nombre;
 			string nombretxt = u.NombreYApellidos;
-			string puestotxt = u.Puesto;
+			string puestotxt = u.Puesto ?? "";
 			string fechatxt = u.FechaCaducidad.ToShortDateString();
 			string activadotxt = "ACTIVADO";
 			if (!u.Activo)
