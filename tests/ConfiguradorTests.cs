@@ -44,6 +44,8 @@ namespace SecurityTests
 				Assert.EndsWith("\\Plantillas", c.General.RutaPlantillas);
 				Assert.Equal("Media", c.General.NivelSeguridadLOPD);
 				Assert.True(c.General.MostrarSplashBienvenida);
+				// El fichero leído no queda abierto: se puede guardar encima
+				Configurador.Configuracion = c;
 			};
 			Ejecutar("es-ES", comprobar);
 			File.WriteAllText(RutaFichero("Configuracion.xml"), "<Configuracion");
@@ -72,6 +74,20 @@ namespace SecurityTests
 				Configurador.Configuracion = null;
 				Assert.Equal(antes, File.ReadAllBytes(RutaFichero("Configuracion.xml")));
 				Assert.Equal(1, avisos);
+
+				// Un fallo al guardar llega a quien asigna, sin aviso de cambio
+				File.Delete(RutaFichero("Configuracion.xml"));
+				Directory.CreateDirectory(RutaFichero("Configuracion.xml"));
+				try
+				{
+					Assert.ThrowsAny<Exception>(() => Configurador.Configuracion = Configurador.Configuracion);
+				}
+				finally
+				{
+					Directory.Delete(RutaFichero("Configuracion.xml"));
+				}
+				Assert.Equal(1, avisos);
+				Assert.Equal(empresas, Configurador.Configuracion.General.RutaEmpresas);
 			});
 		}
 

@@ -93,39 +93,42 @@ namespace ConfiguradorNS
 		private static void Serializar()
 		{
 			System.Xml.Serialization.XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(Configuracion));
+			System.IO.FileStream fs = null;
 			try
 			{
 				String	rutaConfiguracion = GlobalesNS.Ruta.Actual;
 				// FileMode.Create overwrites any existing file from scratch.
-				System.IO.FileStream fs = new System.IO.FileStream (rutaConfiguracion+"\\Configuracion.xml",
+				fs = new System.IO.FileStream (rutaConfiguracion+"\\Configuracion.xml",
 					System.IO.FileMode.Create);
 
 				// Tokens go only into the file; the expand calls after the stream is closed put
-				// the full paths back into the shared object.
+				// the full paths back into the shared object, also when the save fails, and the
+				// failure then reaches the caller.
 				m_configuracion.General.RutaEmpresas = TraductorRuta.ContraerRutaConfiguracion(m_configuracion.General.RutaEmpresas);
 				m_configuracion.General.RutaPlantillas = TraductorRuta.ContraerRutaConfiguracion(m_configuracion.General.RutaPlantillas);
 				m_configuracion.General.RutaBaseCarpetaAyuda = TraductorRuta.ContraerRutaConfiguracion(m_configuracion.General.RutaBaseCarpetaAyuda);
 
 				ser.Serialize(fs, m_configuracion);
-
-				fs.Close ();
+			}
+			finally
+			{
+				if (fs != null)
+					fs.Close ();
 
 				m_configuracion.General.RutaEmpresas = TraductorRuta.ExpandirRutaConfiguracion(m_configuracion.General.RutaEmpresas);
 				m_configuracion.General.RutaPlantillas = TraductorRuta.ExpandirRutaConfiguracion(m_configuracion.General.RutaPlantillas);
 				m_configuracion.General.RutaBaseCarpetaAyuda = TraductorRuta.ExpandirRutaConfiguracion(m_configuracion.General.RutaBaseCarpetaAyuda);
-			}
-			catch (System.Exception)
-			{
 			}
 		}
                                        
 		private static void DeSerializar()
 		{
 			System.Xml.Serialization.XmlSerializer ser = new System.Xml.Serialization.XmlSerializer(typeof(Configuracion));
+			System.IO.FileStream fs = null;
 			try
 			{
 				String	rutaConfiguracion = GlobalesNS.Ruta.Actual;
-				System.IO.FileStream fs = new System.IO.FileStream (rutaConfiguracion+"\\Configuracion.xml",
+				fs = new System.IO.FileStream (rutaConfiguracion+"\\Configuracion.xml",
 					System.IO.FileMode.Open,
 					System.IO.FileAccess.Read,
 					System.IO.FileShare.Read);
@@ -135,8 +138,6 @@ namespace ConfiguradorNS
 				m_configuracion.General.RutaEmpresas = TraductorRuta.ExpandirRutaConfiguracion(m_configuracion.General.RutaEmpresas);
 				m_configuracion.General.RutaPlantillas = TraductorRuta.ExpandirRutaConfiguracion(m_configuracion.General.RutaPlantillas);
 				m_configuracion.General.RutaBaseCarpetaAyuda = TraductorRuta.ExpandirRutaConfiguracion(m_configuracion.General.RutaBaseCarpetaAyuda);
-
-				fs.Close ();
 
 				cargaValoresDefecto = false;
 			}
@@ -151,6 +152,11 @@ namespace ConfiguradorNS
 											TraductorRuta.ExpandirRutaConfiguracion("%RUTAAPLICACION%\\Datos GestPeople\\Plantillas"),
 											TraductorRuta.ExpandirRutaConfiguracion("%RUTAAPLICACION%\\Ayuda GestPeople"),
 											"Media","GestPeople",true);
+			}
+			finally
+			{
+				if (fs != null)
+					fs.Close ();
 			}
 		}
 	}
