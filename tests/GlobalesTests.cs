@@ -98,6 +98,22 @@ namespace SecurityTests
 			Assert.Same(funciones[2], Funcion.PorNombre("Protección de datos (LOPD)"));
 			Assert.Equal("Alta, modificación y baja de usuarios y grupos", funciones[1].GetTip());
 			Assert.Equal("USUARIOS\nUsuarios", funciones[1].ToString());
+
+			// Sin Funciones.xml el catálogo de funciones queda vacío
+			String fichero = Aislado.RutaFichero("Funciones.xml");
+			System.IO.File.Move(fichero, fichero + ".aparte");
+			try
+			{
+				Aislado.Ejecutar("es-ES", () =>
+				{
+					Assert.Equal(0, Funcion.Count);
+					Assert.Empty(Funcion.Funciones(Modulo.Modulos[0]));
+				});
+			}
+			finally
+			{
+				System.IO.File.Move(fichero + ".aparte", fichero);
+			}
 		}
 
 		[Fact]

@@ -49,9 +49,9 @@ namespace GlobalesNS
 		
 		/// <summary>
 		/// Flat list of every function in file order; the ModuloRaiz and FuncionesHija links point
-		/// into this array and into the module list.
+		/// into this array and into the module list. Empty when Funciones.xml could not be read.
 		/// </summary>
-		private static Funcion[] m_funciones;
+		private static Funcion[] m_funciones = new Funcion[0];
 
 		/// <summary>
 		/// Constructor
@@ -137,8 +137,7 @@ namespace GlobalesNS
 		{
 			get
 			{
-				// Requires that Funciones.xml has loaded, because m_funciones is read without a
-				// null check.
+				// Zero when Funciones.xml could not be read.
 				return m_funciones.Length;
 			}
 		}
@@ -258,8 +257,8 @@ namespace GlobalesNS
 			}
 			catch (Exception e)
 			{
-				// Any exception, including a null m_funciones after a failed read, is only traced;
-				// functions linked before the failure keep their links.
+				// Any exception is only traced; functions linked before the failure keep their
+				// links.
 				Trace.Write(e.Message);
 			}
 		}
@@ -288,10 +287,17 @@ namespace GlobalesNS
 				FileStream fs = new FileStream(ruta + "\\Funciones.xml",
 					FileMode.Open, FileAccess.Read, FileShare.Read);
 				
-				contenedor =
-					(ContenedorFunciones) serializador.Deserialize(fs);
+				try
+				{
+					contenedor =
+						(ContenedorFunciones) serializador.Deserialize(fs);
+				}
+				finally
+				{
+					fs.Close();
+				}
 				
-				// Set only on success, so a failed read leaves the array null.
+				// Set only on success, so a failed read leaves the array empty.
 				m_funciones = contenedor.Contenido;
 				
 			}
@@ -333,13 +339,21 @@ namespace GlobalesNS
 				FileStream writer = new FileStream(ruta + "\\Funciones.xml", FileMode.Create);
 
 				// Serializar el objeto
-				serializador.Serialize(writer, contenedor);
+				try
+				{
+					serializador.Serialize(writer, contenedor);
+				}
+				finally
+				{
+					writer.Close();
+				}
 
 			}
 			catch (Exception e)
 			{
-				// registra el error
+				// registra el error y lo pasa a quien llama
 				Trace.Write(e.Message);
+				throw;
 			}
 
 		}

@@ -252,8 +252,15 @@ namespace GlobalesNS
 				FileStream fs = new FileStream(ruta + "\\Modulos.xml",
 					FileMode.Open, FileAccess.Read, FileShare.Read);
 				
-				contenedor =
-					(ContenedorModulos) serializador.Deserialize(fs);
+				try
+				{
+					contenedor =
+						(ContenedorModulos) serializador.Deserialize(fs);
+				}
+				finally
+				{
+					fs.Close();
+				}
 				
 				// Assigned only after deserialization succeeds, so an exception leaves m_modulos
 				// as it was.

@@ -59,13 +59,17 @@ namespace GlobalesNS
 		public static void TraducirControl(System.Windows.Forms.Control c)
 		{
 			// An empty Text means the control carries no tag and is left unchanged; any other Text
-			// is used as the lookup key and replaced by its translation.
+			// is used as the lookup key and replaced by its translation, if the tag has one.
 			if (c.Text == "")
 			{
 				return;
 			}
 			
-			c.Text = Traducir(c.Text);
+			String traduccion = Traducir(c.Text);
+			if (traduccion != null)
+			{
+				c.Text = traduccion;
+			}
 		}
 		
 		/// <summary>
