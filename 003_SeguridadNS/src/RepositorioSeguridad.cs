@@ -699,12 +699,12 @@ namespace SeguridadNS {
                 string ruta = Ruta.Actual;
                 string sufijo = Traductor.Sufijo;
                 FileStream fs = new FileStream(ruta + @"\Seguridad" + sufijo + ".xml", FileMode.Create);
+                ContenedorSeguridad contenedor = new ContenedorSeguridad();
+                contenedor.Grupos = m_grupos;
+                contenedor.Usuarios = m_usuarios;
+                contenedor.IdUsuarioActual = m_idUsuarioActual;
+                contenedor.CaducidadContraseñas = m_caducidadContraseñas;
                 try {
-                    ContenedorSeguridad contenedor = new ContenedorSeguridad();
-                    contenedor.Grupos = m_grupos;
-                    contenedor.Usuarios = m_usuarios;
-                    contenedor.IdUsuarioActual = m_idUsuarioActual;
-                    contenedor.CaducidadContraseñas = m_caducidadContraseñas;
                     s.Serialize(fs, contenedor);
                 }
                 finally {
