@@ -220,9 +220,9 @@ namespace SecurityTests
 				Assert.False(RepositorioSeguridad.PuestoRepetido("Jefe"));
 				String[] lineas = Usuario.LeerFicheroUsuarios();
 				Assert.Equal(4, lineas.Length);
-				Assert.StartsWith(String.Format("{0,-20} {1,-40} {2,-30} ACTIVADO", "leo", "Leo Gil", ""), lineas[2]);
 				Assert.StartsWith("ALIAS                NOMBRE COMPLETO", lineas[0]);
 				Assert.StartsWith("Administrador        [Introduzca su nombre y apellidos]", lineas[1]);
+				Assert.StartsWith(String.Format("{0,-20} {1,-40} {2,-30} ACTIVADO", "leo", "Leo Gil", ""), lineas[2]);
 				Assert.Equal(String.Format("{0,-20} {1,-40} {2,-30} {3,-12} {4,-10}", "ana",
 					"Ana María de los Ángeles López de la ...", "Responsable de administraci...", "DESACTIVADO",
 					u.FechaCaducidad.ToShortDateString()), lineas[3]);
