@@ -141,10 +141,11 @@ namespace SecurityTests
 				RepositorioSeguridad.EliminarUsuario(ana);
 				RepositorioSeguridad.AgregarGrupo(new GrupoUsuarios(4, "Invitados", "Solo\r\nconsulta", NivelesPrivilegios.NivelSupervisor));
 				RepositorioSeguridad.CambiarCaducidadContraseñas(45);
-				Assert.Equal(11, avisos);
+				Assert.Equal(12, avisos);
 			});
 			Ejecutar("es-ES", () =>
 			{
+				Assert.True(RepositorioSeguridad.NombreRepetido("LUISITO"));
 				Assert.Equal(3, RepositorioSeguridad.Usuarios.Count);
 				Assert.Null(RepositorioSeguridad.UsuarioPorNombre("ana"));
 				Usuario luis = RepositorioSeguridad.UsuarioPorId(2);
@@ -158,7 +159,6 @@ namespace SecurityTests
 				Assert.Equal(new[] { "Solo", "consulta" }, Array.ConvertAll(invitados.Descripcion, l => l.Contenido));
 				Assert.Same(invitados, RepositorioSeguridad.GrupoPorId(4));
 				Assert.Equal(45, RepositorioSeguridad.CaducidadContraseñasActual());
-				Assert.True(RepositorioSeguridad.NombreRepetido("LUISITO"));
 				Assert.True(RepositorioSeguridad.NombreCompletoRepetido("luis pérez"));
 				Assert.True(RepositorioSeguridad.PuestoRepetido("analista"));
 				Assert.False(RepositorioSeguridad.NombreRepetido("ana"));
@@ -264,6 +264,8 @@ namespace SecurityTests
 				Incidencia.ReportarIncidencia(asignacion);
 				Assert.Single(Incidencia.LeerIncidenciasFicheroSeguridad());
 			});
+			// Un proceso nuevo lee el registro antes de cualquier otra consulta
+			Ejecutar("es-ES", () => Assert.Single(Incidencia.LeerIncidenciasFicheroSeguridad()));
 		}
 	}
 }

@@ -183,6 +183,10 @@ namespace SeguridadNS {
         /// <param name="claveIntro">Clave introducida sin encriptar</param>
         /// <returns>1 si la operación se completa satisfactoriamente</returns>
         public static int AgregarUsuario(Usuario uNuevo, string claveIntro) {
+            if (m_usuarios == null) {
+                cargar();
+            }
+
             foreach (Usuario u in m_usuarios) {
                 if (u.Nombre.ToUpper() == uNuevo.Nombre.ToUpper()) {
                     ExceptionPersonalizada.LanzarExcepcionAviso("La operación no se ha podido completar.\r\nEl Nombre introducido ya existe en la base de datos.");
@@ -289,6 +293,7 @@ namespace SeguridadNS {
             a.Add(g);
             m_grupos = (GrupoUsuarios[]) a.ToArray(typeof (GrupoUsuarios));
             guardar();
+            ActualizarUsuarios();
         }
 
         /// <summary>
@@ -359,12 +364,12 @@ namespace SeguridadNS {
         /// <param name="idGrupo"></param>
         /// <returns></returns>
         public static GrupoUsuarios GrupoPorId(int idGrupo) {
-            if (idGrupo == 0) {
-                return GrupoAdmin;
-            }
-
             if (m_grupos == null) {
                 cargar();
+            }
+
+            if (idGrupo == 0) {
+                return GrupoAdmin;
             }
 
             foreach (GrupoUsuarios g in m_grupos) {
@@ -381,6 +386,10 @@ namespace SeguridadNS {
         /// <param name="nombre"></param>
         /// <returns></returns>
         public static Usuario UsuarioPorNombre(string nombre) {
+            if (m_usuarios == null) {
+                cargar();
+            }
+
             if (nombre == UsuarioAdmin.Nombre) {
                 return UsuarioAdmin;
             }
@@ -398,6 +407,10 @@ namespace SeguridadNS {
         /// <param name="nombreCompleto"></param>
         /// <returns></returns>
         public static Usuario UsuarioPorNombreCompleto(string nombreCompleto) {
+            if (m_usuarios == null) {
+                cargar();
+            }
+
             if (nombreCompleto == UsuarioAdmin.NombreYApellidos) {
                 return UsuarioAdmin;
             }
@@ -416,6 +429,10 @@ namespace SeguridadNS {
         /// <param name="nombre"></param>
         /// <returns></returns>
         public static bool NombreRepetido(string nombre) {
+            if (m_usuarios == null) {
+                cargar();
+            }
+
             foreach (Usuario u in m_usuarios) {
                 if (u.Nombre.ToUpper() == nombre.ToUpper()) {
                     return true;
@@ -430,6 +447,10 @@ namespace SeguridadNS {
         /// <returns></returns>
         public static bool PuestoRepetido(string puesto)
         {
+            if (m_usuarios == null) {
+                cargar();
+            }
+
             foreach (Usuario u in m_usuarios)
             {
                 if (u.Puesto != null && u.Puesto.ToUpper() == puesto.ToUpper())
@@ -447,6 +468,10 @@ namespace SeguridadNS {
         /// <returns></returns>
         public static bool NombreCompletoRepetido(string nombreCompleto)
         {
+            if (m_usuarios == null) {
+                cargar();
+            }
+
             foreach (Usuario u in m_usuarios) {
                 if (u.NombreYApellidos.ToUpper() == nombreCompleto.ToUpper())
                 {
@@ -462,6 +487,10 @@ namespace SeguridadNS {
         /// <param name="nombre"></param>
         /// <returns></returns>
         public static GrupoUsuarios GrupoPorNombre(string nombre) {
+            if (m_grupos == null) {
+                cargar();
+            }
+
             if (nombre == GrupoAdmin.Nombre) {
                 return GrupoAdmin;
             }
