@@ -108,7 +108,6 @@ namespace GlobalesNS
 			cargar();
 		}
 		
-		#region Familia Recortada
 		/// <summary>
 		/// Selects the functions whose ModuloRaiz is this very instance, compared by reference, in
 		/// file order; a module with no functions gives an empty array, not null.
@@ -128,7 +127,6 @@ namespace GlobalesNS
 			
 			return lista.ToArray();
 		}
-		#endregion
 		
 		/// <summary>
 		/// Número de funciones que están definidos en la aplicación.
