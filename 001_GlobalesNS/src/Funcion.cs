@@ -208,16 +208,16 @@ namespace GlobalesNS
 		public static new String[] Codigos()
 		{
 			Int32 contador;
-			String[] nombres;
+			String[] codigos;
 		
-			nombres = new String[m_funciones.Length];
+			codigos = new String[m_funciones.Length];
 			
 			for (contador=0; contador<m_funciones.Length; contador++)
 			{
-				nombres[contador] = m_funciones[contador].codigo;
+				codigos[contador] = m_funciones[contador].codigo;
 			}
 			
-			return nombres;
+			return codigos;
 		}
 
 		private static void cargar()

@@ -213,16 +213,16 @@ namespace GlobalesNS
 			}
 			
 			Int32 contador;
-			String[] nombres;
+			String[] codigos;
 			
-			nombres = new String[m_modulos.Length];
+			codigos = new String[m_modulos.Length];
 			
 			for (contador=0; contador<m_modulos.Length; contador++)
 			{
-				nombres[contador] = m_modulos[contador].codigo;
+				codigos[contador] = m_modulos[contador].codigo;
 			}
 			
-			return nombres;
+			return codigos;
 		}
 
     	private static void cargar()
