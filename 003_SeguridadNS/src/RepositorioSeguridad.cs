@@ -36,7 +36,7 @@ namespace SeguridadNS {
         /// </summary>
         private static void cargar() {
             Trace.TraceInformation("Carga de fichero de seguridad iniciada...");
-            bool repetirDeSerializar = false;
+            bool volverAGrabar = false;
             try {
                 DeSerializar();
                 if (m_grupos != null) {
@@ -54,7 +54,7 @@ namespace SeguridadNS {
                 }
                 if (m_grupos == null) {
                     crearGruposUsuarios();
-                    repetirDeSerializar = true;
+                    volverAGrabar = true;
                 }
 
                 foreach (GrupoUsuarios g in m_grupos) {
@@ -65,7 +65,7 @@ namespace SeguridadNS {
 
                 if (GrupoAdmin == null) {
                     crearGrupoAdministrativo();
-                    repetirDeSerializar = true;
+                    volverAGrabar = true;
                 }
 
                 if (m_usuarios != null) {
@@ -78,17 +78,17 @@ namespace SeguridadNS {
 
                 if (UsuarioAdmin == null) {
                     crearUsuarioAdministrativo();
-                    repetirDeSerializar = true;
+                    volverAGrabar = true;
                 }
 
                 if (m_idUsuarioActual == -1 || UsuarioPorId(m_idUsuarioActual) == null) {
                     // arreglar incidencia
                     m_idUsuarioActual = 0;
-                    repetirDeSerializar = true;
+                    volverAGrabar = true;
                 }
             }
             finally {
-                if (repetirDeSerializar) {
+                if (volverAGrabar) {
                     //en caso de ser necesario volver a grabar para incluir los datos nuevos
                     guardar();
                 }
