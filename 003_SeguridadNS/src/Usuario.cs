@@ -94,7 +94,7 @@ namespace SeguridadNS
 			// realiza una reducción a los caracteres interesantes.
 			// Nos interesan 25 caracteres y el carácter inicial
 			// es la A.
-			int codigofin = 65;
+			int codigoinicial = 65;
 			int codigorango = 25;
 
 			char[] cars = new char[claveEnBytes.Length];
@@ -102,7 +102,7 @@ namespace SeguridadNS
 			int codigo;
 			for (b=0; b<claveEnBytes.Length; b++)
 			{
-				codigo = claveEnBytes[b]*codigorango/256 + codigofin;
+				codigo = claveEnBytes[b]*codigorango/256 + codigoinicial;
 				cars[b] = (char) codigo;
 			}
 			string clavestring = new string(cars);
