@@ -144,11 +144,9 @@ namespace SeguridadNS
 		private static string formatearLineaIncidencia(
 			Incidencia inc)
 		{
-			string fechatxt = inc.TextoFecha;
-			string horatxt = inc.TextoHora;
 			return formatearLineaIncidencia(
-				   inc.codigoEmpresa, inc.TextoTipoIncidencia, fechatxt,
-				   horatxt, inc.NombreYApellidosUsuario,
+				   inc.codigoEmpresa, inc.TextoTipoIncidencia, inc.TextoFecha,
+				   inc.TextoHora, inc.NombreYApellidosUsuario,
 				   inc.datos.ToString());
 		}
 

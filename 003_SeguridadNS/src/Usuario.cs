@@ -242,8 +242,7 @@ namespace SeguridadNS
 		/// <returns>El grupo del usuario.</returns>
 		public GrupoUsuarios Grupo()
 		{
-			GrupoUsuarios g = RepositorioSeguridad.GrupoPorId(IdGrupo);
-			return g;
+			return RepositorioSeguridad.GrupoPorId(IdGrupo);
 		}
 
 		/// <summary>
